@@ -16,7 +16,7 @@ namespace VCapStream
             m_Opt.nFrameHeight = 0;
             m_Opt.nFrameRate = 0;
             m_Opt.bAudioInpEnable = false;
-            m_Opt.nAudioSampeRate = 0;
+            m_Opt.nAudioSampleRate = 0;
             InitializeComponent();
         }
 

@@ -282,16 +282,16 @@ namespace VCapStream
         /// </summary>
         private void btn_DfltCamRef_Click(object sender, EventArgs e)
         {
-            FormConnectLocal frm = new FormConnectLocal();
-            stLocalDev ld = default(stLocalDev);
-            ld.bConnected = false;
+            FormConnect frm = new FormConnect();
+            stConnectOpt ld = default(stConnectOpt);
+            ld.nConnectType = CGlobal.CONNECT_TYPE_CAMERA;
             ld.sCamName = m_Options.sDfltCamName;
             ld.nFrameWidth = m_Options.nDfltFrameWidth;
             ld.nFrameHeight = m_Options.nDfltFrameHeight;
             ld.nFrameRate = m_Options.nDfltFrameRate;
             ld.bAudioInpEnable = m_Options.bDfltAudioInpEnable;
             ld.sAudioInpName = m_Options.sDfltAudioInpName;
-            ld.nAudioSampleRate = m_Options.nDfltAudioSampleRate;
+            ld.nAudioSampeRate = m_Options.nDfltAudioSampleRate;
 
             frm.SetData(ld);
             if (frm.ShowDialog() == DialogResult.OK)
@@ -305,7 +305,7 @@ namespace VCapStream
                 m_Options.nDfltFrameRate = ld.nFrameRate;
                 m_Options.bDfltAudioInpEnable = ld.bAudioInpEnable;
                 m_Options.sDfltAudioInpName = ld.sAudioInpName;
-                m_Options.nDfltAudioSampleRate = ld.nAudioSampleRate;
+                m_Options.nDfltAudioSampleRate = ld.nAudioSampeRate;
                 lbl_CameraDevice.Text = m_Options.sDfltCamName;
                 lbl_FrameSize.Text = m_Options.nDfltFrameWidth.ToString() + "x" + m_Options.nDfltFrameHeight.ToString();
                 lbl_FrameRate.Text = m_Options.nDfltFrameRate.ToString();

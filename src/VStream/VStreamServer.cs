@@ -250,7 +250,7 @@ namespace VStream
             m_Server.ReceiveCallback += OnReceive;
             m_Server.ErrorCallback += OnError;
 
-            if (m_Server.Open(nPort)) {
+            if (!m_Server.Open(nPort)) {
                 return false;
             }
 
@@ -747,6 +747,9 @@ namespace VStream
         //  通信エラー
         private void OnError(int id, int err, string msg)
         {
+            if (Err_CB != null) {
+                Err_CB(msg);
+            }
         }
 
         //  受信バッファ初期化
