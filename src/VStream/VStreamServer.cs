@@ -843,6 +843,7 @@ namespace VStream
                         bResult = true;
                     }
                     m_ImgBufIdx = 0;
+                    break;      //  一つのパートで終了 (続くデータは次の状態で読む)
                 }
             }
 
@@ -876,6 +877,7 @@ namespace VStream
                         bResult = true;
                     }
                     m_AudioBufIdx = 0;
+                    break;
                 }
             }
 
