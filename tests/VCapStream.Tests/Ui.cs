@@ -26,12 +26,24 @@ namespace VCapStream.Tests
             return done();
         }
 
+        private static readonly System.Collections.Generic.List<System.Windows.Forms.Timer> m_Timers = new System.Collections.Generic.List<System.Windows.Forms.Timer>();
+
+        /// <summary>
+        /// Drops the dialog answers that a test left unused.
+        /// </summary>
+        public static void Reset()
+        {
+            m_Timers.ForEach(t => t.Dispose());
+            m_Timers.Clear();
+        }
+
         /// <summary>
         /// The next dialog of type T that opens (modal or not) is handed to act once it is shown.
         /// </summary>
         public static void OnDialog<T>(Action<T> act) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            m_Timers.Add(timer);
             timer.Interval = 50;
             timer.Tick += (s, e) => {
                 T frm = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
