@@ -318,7 +318,7 @@ namespace VCapStream
                 nPos = cmb_Camera.SelectedIndex;
                 if (nPos < 0)
                 {
-                    MessageBox.Show(Properties.Resources.IDS_CAMERA_NOT_SELECTED);
+                    CMessageBox.Show(this, Properties.Resources.IDS_CAMERA_NOT_SELECTED);
                     return;
                 }
                 // The camera is stored by display name, which GetCaptureDevice and
@@ -328,7 +328,7 @@ namespace VCapStream
                 nPos = cmb_FrameSize.SelectedIndex;
                 if (nPos < 0)
                 {
-                    MessageBox.Show(Properties.Resources.IDS_FRAME_SIZE_NOT_SELECTED);
+                    CMessageBox.Show(this, Properties.Resources.IDS_FRAME_SIZE_NOT_SELECTED);
                     return;
                 }
                 this.m_Opt.nFrameWidth = m_lstFrameSize[nPos].Width;
@@ -337,7 +337,7 @@ namespace VCapStream
                 nPos = cmb_FrameRate.SelectedIndex;
                 if (nPos < 0)
                 {
-                    MessageBox.Show(Properties.Resources.IDS_FRAME_RATE_NOT_SELECTED);
+                    CMessageBox.Show(this, Properties.Resources.IDS_FRAME_RATE_NOT_SELECTED);
                     return;
                 }
                 this.m_Opt.nFrameRate = m_lstFrameRate[nPos];
@@ -348,7 +348,7 @@ namespace VCapStream
                     nPos = cmb_AudioInp.SelectedIndex;
                     if (nPos < 0)
                     {
-                        MessageBox.Show(Properties.Resources.IDS_AUDIO_INPUT_DEVICE_NOT_SELECTED);
+                        CMessageBox.Show(this, Properties.Resources.IDS_AUDIO_INPUT_DEVICE_NOT_SELECTED);
                         return;
                     }
                     this.m_Opt.bAudioInpEnable = true;
@@ -356,7 +356,7 @@ namespace VCapStream
                     nPos = cmb_AudioSampleRate.SelectedIndex;
                     if (nPos < 0)
                     {
-                        MessageBox.Show(Properties.Resources.IDS_AUDIO_SAMPLE_RATE_NOT_SELECTED);
+                        CMessageBox.Show(this, Properties.Resources.IDS_AUDIO_SAMPLE_RATE_NOT_SELECTED);
                         return;
                     }
                     // The combo index maps into AudioSampleRate because the items were added in
@@ -372,12 +372,12 @@ namespace VCapStream
             {
                 if (txt_Host.Text.Length <= 0)
                 {
-                    MessageBox.Show(Properties.Resources.IDS_SERVER_HOST_NAME_EMPTY);
+                    CMessageBox.Show(this, Properties.Resources.IDS_SERVER_HOST_NAME_EMPTY);
                     return;
                 }
                 else if( Int32.TryParse(txt_Port.Text, out nPos) == false )
                 {
-                    MessageBox.Show(Properties.Resources.IDS_INVALID_SERVER_PORT);
+                    CMessageBox.Show(this, Properties.Resources.IDS_INVALID_SERVER_PORT);
                     return;
                 }
                 this.m_Opt.nServerPort = nPos;

@@ -45,8 +45,8 @@ namespace VCapStream.Tests
 		}
 
 		/// <summary>
-		/// Runs act, answers the FormRingMsg (CMessageBox) or Mono MessageBoxForm (MessageBox.Show) it opens
-		/// and returns its text (null: none). Another modal dialog is closed as "opened TYPE" instead of hanging.
+		/// Runs act, answers the FormRingMsg (CMessageBox) it opens and returns its text (null: none).
+		/// Another modal dialog is closed as "opened TYPE" instead of hanging.
 		/// </summary>
 		private static string Refusal(Action act)
 		{
@@ -63,8 +63,7 @@ namespace VCapStream.Tests
 					Ui.Click(box, "button1");
 					return;
 				}
-				FieldInfo fi = box.GetType().GetField("msgbox_text", Private);
-				text = (fi != null) ? (string)fi.GetValue(box) : "opened " + box.GetType().Name;
+				text = "opened " + box.GetType().Name;
 				box.Close();
 			};
 			timer.Start();

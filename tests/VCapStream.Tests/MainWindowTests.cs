@@ -257,7 +257,45 @@ namespace VCapStream.Tests
                 }
             }
             Assert.True(Ui.Pump(() => Shown(server).Size == new Size(640, 480) && Shown(caller).Size == new Size(320, 240)));
-            Assert.NotEmpty(Directory.GetFiles(m_Dir, "waveout-*.wav"));
+            string[] rings = Directory.GetFiles(m_Dir, "waveout-*.wav");
+            Assert.Equal(2, rings.Length);
+            Assert.All(rings, wav => Assert.Equal(8000, BitConverter.ToInt32(File.ReadAllBytes(wav), 24)));
+        }
+
+        [Fact]
+        public void CallIsAnsweredAtOnceWhenNotAsked_AndTheOwnCameraComesBackWhenTheCallerLeaves()
+        {
+            int port = Ui.FreePort();
+            FormMain server = Start(Camera(320, 240, 15), "[OPTION]", "nListenPort=" + port, "bStartServerAtStartup=True", "bShowCallResponse=False");
+            Connect(server);
+            VStream.VStreamClient caller = new VStream.VStreamClient();
+            Assert.True(caller.Open("127.0.0.1", port, VStream.eClientMode.MODE_CALL, 160, 120, 10));
+            using (Bitmap bmp = new Bitmap(160, 120)) {
+                Assert.True(Ui.Pump(() => caller.AddFrame(bmp) == 0 && Shown(server).Size == new Size(160, 120)));
+            }
+            caller.Close();
+            Assert.True(Ui.Pump(() => Shown(server).Size == new Size(320, 240)));
+        }
+
+        [Fact]
+        public void RingTones_EachSoundsDifferent_AndNonePlaysNothing()
+        {
+            List<byte[]> played = new List<byte[]>();
+            foreach (eRingTone tone in new[] { eRingTone.RingToneNone, eRingTone.RingTonePeePee, eRingTone.RingTonePeePoo, eRingTone.RingTonePiPo, eRingTone.RingTonePiroPiro }) {
+                using (FormRingMsg frm = new FormRingMsg("ring", "ring", MessageBoxButtons.OK, tone)) {
+                    frm.Show();
+                    Ui.Pump(() => false, 1200);
+                    frm.Close();
+                }
+                string[] files = Directory.GetFiles(m_Dir, "waveout-*.wav");
+                Assert.Equal(played.Count + ((tone == eRingTone.RingToneNone) ? 0 : 1), files.Length);
+                if (tone != eRingTone.RingToneNone) {
+                    byte[] data = File.ReadAllBytes(files.OrderBy(f => File.GetLastWriteTimeUtc(f)).Last()).Skip(44).Take(8000).ToArray();
+                    Assert.Contains(data, b => b != 0);
+                    Assert.DoesNotContain(played, p => p.SequenceEqual(data));
+                    played.Add(data);
+                }
+            }
         }
     }
 }
