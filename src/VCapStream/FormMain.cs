@@ -190,9 +190,9 @@ namespace VCapStream
                 return;
             }
             stVideoOpt vo = default(stVideoOpt);
-            vo.nFrameWidth = m_Settings.ConnectOpt.nFrameWidth;
-            vo.nFrameHeight = m_Settings.ConnectOpt.nFrameHeight;
-            vo.nFrameRate = m_Settings.ConnectOpt.nFrameRate;
+            vo.nFrameWidth = m_VideoDev.VideoResolution.FrameSize.Width;
+            vo.nFrameHeight = m_VideoDev.VideoResolution.FrameSize.Height;
+            vo.nFrameRate = m_nFrameRate;
             using (FormVideoOption frm = new FormVideoOption(ref m_VideoDev)) {
                 frm.SetData(vo);
                 if (frm.ShowDialog(this) != DialogResult.OK) {

@@ -257,6 +257,12 @@ namespace VCapStream.Tests
                 }
             }
             Assert.True(Ui.Pump(() => Shown(server).Size == new Size(640, 480) && Shown(caller).Size == new Size(320, 240)));
+            Ui.OnDialog<FormSelectSource>(f => {
+                Ui.Find<RadioButton>(f, "radio_SourceLocal").Checked = true;
+                Ui.Click(f, "btn_Apply");
+            });
+            Ui.Menu(caller, "Display source...");
+            Assert.True(Ui.Pump(() => Shown(caller).Size == new Size(640, 480)));
             string[] rings = Directory.GetFiles(m_Dir, "waveout-*.wav");
             Assert.Equal(2, rings.Length);
             Assert.All(rings, wav => Assert.Equal(8000, BitConverter.ToInt32(File.ReadAllBytes(wav), 24)));
