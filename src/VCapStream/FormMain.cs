@@ -245,7 +245,7 @@ namespace VCapStream
             int rate = bLocal ? m_nFrameRate : m_Remote.nFrameRate;
             int audio = 0;
             if (opt.bMergeAudio) {
-                audio = bLocal ? ((m_WaveIn != null) ? m_Settings.ConnectOpt.nAudioSampeRate : 0) : m_Remote.nAudioSampleRate;
+                audio = bLocal ? MicSampleRate() : m_Remote.nAudioSampleRate;
             }
             VideoFileWriter writer = new VideoFileWriter();
             try {
@@ -358,6 +358,11 @@ namespace VCapStream
             m_lFrameNo = 0;
             m_FrameWatch.Restart();
             m_VideoDev.Start();
+        }
+
+        private int MicSampleRate()
+        {
+            return (m_WaveIn != null) ? m_WaveIn.WaveFormat.SampleRate : 0;
         }
 
         private void StopMicrophone()
@@ -548,7 +553,7 @@ namespace VCapStream
             }));
             m_Remote.sHostName = host;
             m_Remote.nPortNo = port;
-            if (!client.Open(host, port, mode, size.Width, size.Height, m_nFrameRate, (m_WaveIn != null) ? co.nAudioSampeRate : 0)) {
+            if (!client.Open(host, port, mode, size.Width, size.Height, m_nFrameRate, MicSampleRate())) {
                 CMessageBox.Show(this, Properties.Resources.IDS_CANNOT_CONNECT_SERVER);
                 return;
             }
@@ -595,7 +600,7 @@ namespace VCapStream
             server.SetFrameCallback(OnRemoteFrame);
             server.SetAudioCallback(OnRemoteAudio);
             server.SetErrorCallback(OnStreamError);
-            if (!server.Open(m_Settings.Opt.nListenPort, size.Width, size.Height, co.nFrameRate, (m_WaveIn != null) ? co.nAudioSampeRate : 0)) {
+            if (!server.Open(m_Settings.Opt.nListenPort, size.Width, size.Height, (m_VideoDev != null) ? m_nFrameRate : co.nFrameRate, MicSampleRate())) {
                 CMessageBox.Show(this, Properties.Resources.IDS_CANNOT_CONNECT);
                 return;
             }
