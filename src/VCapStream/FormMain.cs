@@ -35,6 +35,7 @@ namespace VCapStream
         private BufferedWaveProvider m_WaveBuf;
 
         private VStreamServer m_Server;
+        private bool m_bServerUsed;
         private VStreamClient m_Client;
         private int m_nCallId;
 
@@ -585,12 +586,17 @@ namespace VCapStream
             Size size = (m_VideoDev != null) ? m_VideoDev.VideoResolution.FrameSize : new Size(co.nFrameWidth, co.nFrameHeight);
             VStreamServer server = new VStreamServer();
             server.SetConnectCallback(id => Post(() => {
+                m_bServerUsed = true;
                 if (!m_Settings.Opt.bDownOnlyConnect && (server == m_Server)) {
                     server.CloseClient(id);
                 }
             }));
-            server.SetRingCallback((id, w, h, fps, rate) => Post(() => AnswerCall(server, id, w, h, fps, rate)));
+            server.SetRingCallback((id, w, h, fps, rate) => Post(() => {
+                m_bServerUsed = true;
+                AnswerCall(server, id, w, h, fps, rate);
+            }));
             server.SetDisconnectCallback(id => Post(() => {
+                m_bServerUsed = true;
                 if ((server == m_Server) && (id == m_nCallId)) {
                     m_nCallId = 0;
                     m_eSource = eDevice.DEV_LOCAL;
@@ -599,7 +605,15 @@ namespace VCapStream
             }));
             server.SetFrameCallback(OnRemoteFrame);
             server.SetAudioCallback(OnRemoteAudio);
-            server.SetErrorCallback(OnStreamError);
+            server.SetErrorCallback(msg => Post(() => {
+                OnStreamError(msg);
+                //  クライアントが来る前のエラーは待ち受けの失敗 (ポート使用中など)
+                if ((server == m_Server) && !m_bServerUsed) {
+                    StopServer();
+                    CMessageBox.Show(this, Properties.Resources.IDS_CANNOT_CONNECT + "\r\n" + msg);
+                }
+            }));
+            m_bServerUsed = false;
             if (!server.Open(m_Settings.Opt.nListenPort, size.Width, size.Height, (m_VideoDev != null) ? m_nFrameRate : co.nFrameRate, MicSampleRate())) {
                 CMessageBox.Show(this, Properties.Resources.IDS_CANNOT_CONNECT);
                 return;

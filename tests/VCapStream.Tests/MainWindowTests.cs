@@ -173,7 +173,7 @@ namespace VCapStream.Tests
         }
 
         [Fact]
-        public void ServerPortChange_ReopensTheServer_AndViewOnlyClientsAreDroppedWhenNotAllowed()
+        public void ServerPortChange_ReopensTheServer_ViewOnlyClientsAreDroppedWhenNotAllowed_AndABusyPortIsReported()
         {
             int port1 = Ui.FreePort(), port2 = Ui.FreePort();
             FormMain frm = Start(Camera(320, 240, 15), "[OPTION]", "nListenPort=" + port1, "bDownOnlyConnect=False");
@@ -197,6 +197,19 @@ namespace VCapStream.Tests
             });
             Assert.True(Ui.Pump(() => drained.IsCompleted));
             viewer.Close();
+
+            TcpListener taken = new TcpListener(System.Net.IPAddress.Any, port1);
+            taken.Start();
+            Ui.OnDialog<FormOption>(f => {
+                Ui.Set(f, "txt_Port", port1.ToString());
+                Ui.Click(f, "btn_Apply");
+            });
+            string[] msg = Ui.OnMessage();
+            Ui.Menu(frm, "Options...");
+            Assert.True(Ui.Pump(() => msg[0] != null));
+            Assert.StartsWith(Properties.Resources.IDS_CANNOT_CONNECT, msg[0]);
+            Assert.False(Accepts(port2));
+            taken.Stop();
         }
 
         [Fact]
