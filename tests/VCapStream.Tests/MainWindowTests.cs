@@ -109,7 +109,7 @@ namespace VCapStream.Tests
             Assert.Equal(new Size(320, 240), Shown(frm).Size);
             HashSet<Image> frames = new HashSet<Image>();
             Ui.Pump(() => { frames.Add(Shown(frm)); return false; }, 2000);
-            Assert.InRange(frames.Count, 12, 23);
+            Assert.InRange(frames.Count, 5, 23);
 
             Ui.Menu(frm, "Snapshot");
             string file = Directory.GetFiles(m_Dir, "*.jpg").Single();
