@@ -314,14 +314,14 @@ namespace VCapStream
         //---------------------------------------
         //  カメラとマイク
         //---------------------------------------
-        private bool ConnectCamera(stConnectOpt opt)
+        private void ConnectCamera(stConnectOpt opt)
         {
             using (FormConnect frm = new FormConnect()) {
                 m_VideoDev = frm.GetCaptureDevice(opt.sCamName);
             }
             if (m_VideoDev == null) {
                 CMessageBox.Show(this, Properties.Resources.IDS_CANNOT_CONNECT_CAMERA);
-                return false;
+                return;
             }
             m_VideoDev.VideoResolution = m_VideoDev.VideoCapabilities[0];
             foreach (VideoCapabilities vc in m_VideoDev.VideoCapabilities) {
@@ -351,7 +351,6 @@ namespace VCapStream
                     CMessageBox.Show(this, Properties.Resources.IDS_CANNOT_CONNECT_MICROPHONE);
                 }
             }
-            return true;
         }
 
         private void StartCamera()
@@ -359,6 +358,12 @@ namespace VCapStream
             m_lFrameNo = 0;
             m_FrameWatch.Restart();
             m_VideoDev.Start();
+        }
+
+        //  自分の映像の大きさ: カメラが動いていなければ接続設定の大きさ
+        private Size OwnFrameSize()
+        {
+            return (m_VideoDev != null) ? m_VideoDev.VideoResolution.FrameSize : new Size(m_Settings.ConnectOpt.nFrameWidth, m_Settings.ConnectOpt.nFrameHeight);
         }
 
         private int MicSampleRate()
@@ -539,8 +544,7 @@ namespace VCapStream
         private void OpenClient(string host, int port, eClientMode mode)
         {
             CloseClient();
-            stConnectOpt co = m_Settings.ConnectOpt;
-            Size size = (m_VideoDev != null) ? m_VideoDev.VideoResolution.FrameSize : new Size(co.nFrameWidth, co.nFrameHeight);
+            Size size = OwnFrameSize();
             VStreamClient client = new VStreamClient();
             client.SetConnectCallback((w, h, fps, rate) => Post(() => SetRemote(w, h, fps, rate)));
             client.SetFrameCallback(OnRemoteFrame);
@@ -582,8 +586,7 @@ namespace VCapStream
         private void StartServer()
         {
             StopServer();
-            stConnectOpt co = m_Settings.ConnectOpt;
-            Size size = (m_VideoDev != null) ? m_VideoDev.VideoResolution.FrameSize : new Size(co.nFrameWidth, co.nFrameHeight);
+            Size size = OwnFrameSize();
             VStreamServer server = new VStreamServer();
             server.SetConnectCallback(id => Post(() => {
                 m_bServerUsed = true;
@@ -598,9 +601,7 @@ namespace VCapStream
             server.SetDisconnectCallback(id => Post(() => {
                 m_bServerUsed = true;
                 if ((server == m_Server) && (id == m_nCallId)) {
-                    m_nCallId = 0;
-                    m_eSource = eDevice.DEV_LOCAL;
-                    StopPlayback();
+                    EndCall();
                 }
             }));
             server.SetFrameCallback(OnRemoteFrame);
@@ -614,7 +615,7 @@ namespace VCapStream
                 }
             }));
             m_bServerUsed = false;
-            if (!server.Open(m_Settings.Opt.nListenPort, size.Width, size.Height, (m_VideoDev != null) ? m_nFrameRate : co.nFrameRate, MicSampleRate())) {
+            if (!server.Open(m_Settings.Opt.nListenPort, size.Width, size.Height, (m_VideoDev != null) ? m_nFrameRate : m_Settings.ConnectOpt.nFrameRate, MicSampleRate())) {
                 CMessageBox.Show(this, Properties.Resources.IDS_CANNOT_CONNECT);
                 return;
             }
@@ -628,10 +629,16 @@ namespace VCapStream
                 m_Server = null;
             }
             if (m_nCallId != 0) {
-                m_nCallId = 0;
-                m_eSource = eDevice.DEV_LOCAL;
-                StopPlayback();
+                EndCall();
             }
+        }
+
+        //  通話の終了: 自分のカメラの表示へ戻る
+        private void EndCall()
+        {
+            m_nCallId = 0;
+            m_eSource = eDevice.DEV_LOCAL;
+            StopPlayback();
         }
 
         //  着信: 応答するかを聞いてから通話相手の映像を表示する
