@@ -151,19 +151,22 @@ namespace TcpClientServer
                 return false;
             }
 
-            // The open flag is set only after the receive thread has started. Until then Close
-            // returns at once and IsOpen reports false.
+            // The open flag is set only after the receive thread has started. Until then IsOpen
+            // reports false.
             m_bOpen = true;
             return true;
         }
         
         public void Close()     // Close socket and receive thread
         {
-            if (m_bOpen == false)
+            // A client that Open created but could not connect is closed too.
+            if (m_bOpen == false && m_Client == null)
                 return;
             
             // Closing the stream and socket before aborting makes a Read that is blocked on the
-            // receive thread return or throw, which the receive loop treats as a close.
+            // receive thread return or throw, which the receive loop treats as a close. Called on
+            // the receive thread itself, from a close handler, it aborts nothing: that thread
+            // ends by returning.
             if (m_bRun)
             {
                 m_bRun = false;
@@ -171,7 +174,7 @@ namespace TcpClientServer
                     m_Strm.Close();     // Close Stream
                 if (m_Client != null)
                     m_Client.Close();   // Close Socket
-                if (m_RecvThread != null)
+                if (m_RecvThread != null && m_RecvThread != Thread.CurrentThread)
                     m_RecvThread.Abort();
             }
             if (m_Strm != null)

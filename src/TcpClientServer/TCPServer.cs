@@ -135,18 +135,6 @@ namespace TcpClientServer
 
             if (m_Listener != null)
             {
-                int cnt = m_lstSession.Count;
-
-                // Walking backwards lets RemoveAt(i) drop each entry without shifting the entries
-                // still to be visited.
-                for (int i = cnt - 1; i >= 0; i--)
-                {
-                    m_lstSession[i].Stop();
-                    m_lstSession[i].Dispose();
-                    m_lstSession[i] = null;
-                    m_lstSession.RemoveAt(i);
-                }
-
                 m_bRunListen = false;
 
                 if (m_ListenThread != null)
@@ -157,6 +145,23 @@ namespace TcpClientServer
                     // AcceptTcpClient on the stopped listener until the flag changes.
                     m_Listener.Stop();
                     m_ListenThread.Join();
+                }
+
+                // The sessions are closed after the listen thread has ended, so no peer accepted
+                // meanwhile is left listed.
+                lock (m_lstSession)
+                {
+                    int cnt = m_lstSession.Count;
+
+                    // Walking backwards lets RemoveAt(i) drop each entry without shifting the entries
+                    // still to be visited.
+                    for (int i = cnt - 1; i >= 0; i--)
+                    {
+                        m_lstSession[i].Stop();
+                        m_lstSession[i].Dispose();
+                        m_lstSession[i] = null;
+                        m_lstSession.RemoveAt(i);
+                    }
                 }
             }
 
@@ -208,7 +213,8 @@ namespace TcpClientServer
                     // The session is listed and ConnectCallback is raised before Start. A connect
                     // handler can therefore already find the id through Send or GetClientInfo, and
                     // no ReceiveCallback for this peer comes before its connect.
-                    m_lstSession.Add(p);
+                    lock (m_lstSession)
+                        m_lstSession.Add(p);
 
                     ConnectCallback(p.GetId());
 
@@ -223,22 +229,34 @@ namespace TcpClientServer
             bool ret = false;
 
             // An id of zero or below sends to every session in turn on the caller's thread. Each
-            // write finishes before the next peer's starts.
+            // write finishes before the next peer's starts, and it is true when every write was.
+            // The writes go to a copy of the list, so peers may come and go meanwhile.
             if (id <= 0)    // broad cast
             {
-                int cnt = m_lstSession.Count;
+                CSession[] lst;
+                lock (m_lstSession)
+                    lst = m_lstSession.ToArray();
+                int cnt = lst.Length;
 
+                ret = true;
                 for (int i = 0; i < cnt; i++)
                 {
-                    m_lstSession[i].Send(buf, len);
+                    if (!lst[i].Send(buf, len))
+                        ret = false;
                 }
             }
             else
             {
-                int idx = GetSessionIdx(id);
-                if (idx >= 0)
+                CSession p = null;
+                lock (m_lstSession)
                 {
-                    ret = m_lstSession[idx].Send(buf, len);
+                    int idx = GetSessionIdx(id);
+                    if (idx >= 0)
+                        p = m_lstSession[idx];
+                }
+                if (p != null)
+                {
+                    ret = p.Send(buf, len);
                 }
             }
 
@@ -247,45 +265,54 @@ namespace TcpClientServer
 
         public bool GetClientInfo(int id, out string addr, out int port)
         {
-            int idx = GetSessionIdx(id);
-            if (idx < 0)
+            lock (m_lstSession)
             {
-                addr = "";
-                port = 0;
-                return false;
+                int idx = GetSessionIdx(id);
+                if (idx < 0)
+                {
+                    addr = "";
+                    port = 0;
+                    return false;
+                }
+
+                m_lstSession[idx].GetClientInfo(out addr, out port);
+
+                return true;
             }
-
-            m_lstSession[idx].GetClientInfo(out addr, out port);
-
-            return true;
         }
 
         public bool GetClientAddress(int id, out string ip_addr)
         {
-            int idx = GetSessionIdx(id);
-            if (idx < 0)
+            lock (m_lstSession)
             {
-                ip_addr = "";
-                return false;
+                int idx = GetSessionIdx(id);
+                if (idx < 0)
+                {
+                    ip_addr = "";
+                    return false;
+                }
+
+                m_lstSession[idx].GetClientAddress(out ip_addr);
+
+                return true;
             }
-
-            m_lstSession[idx].GetClientAddress(out ip_addr);
-
-            return true;
         }
 
         public bool GetClientPort(int id, out int port)
         {
-            int idx = GetSessionIdx(id);
-            if (idx < 0)
+            lock (m_lstSession)
             {
-                port = 0;
-                return false;
+                int idx = GetSessionIdx(id);
+                if (idx < 0)
+                {
+                    port = 0;
+                    return false;
+                }
+
+                m_lstSession[idx].GetClientPort(out port);
+
+                return true;
             }
-
-            m_lstSession[idx].GetClientPort(out port);
-
-            return true;
         }
 
         // * Callback Function
@@ -300,8 +327,19 @@ namespace TcpClientServer
             // still listed, so the handler can still read that peer's address and port.
             CloseCallback(id);
 
-            int idx = GetSessionIdx(id);
-            m_lstSession.RemoveAt(idx);
+            // Close or CloseClient may have removed the session already.
+            CSession p = null;
+            lock (m_lstSession)
+            {
+                int idx = GetSessionIdx(id);
+                if (idx >= 0)
+                {
+                    p = m_lstSession[idx];
+                    m_lstSession.RemoveAt(idx);
+                }
+            }
+            if (p != null)
+                p.Dispose();
         }
 
         private void OnError(int id, int err, string msg)
@@ -335,11 +373,16 @@ namespace TcpClientServer
 
         public void CloseClient(int id)
         {
-            int idx = GetSessionIdx(id);
-            if (idx < 0)
-                return;
+            lock (m_lstSession)
+            {
+                int idx = GetSessionIdx(id);
+                if (idx < 0)
+                    return;
 
-            m_lstSession[idx].End();
+                m_lstSession[idx].End();
+            }
+            // End aborts the receive thread before it can raise the close, so it is raised here.
+            OnClose(id);
         }
     }
 
@@ -488,7 +531,8 @@ namespace TcpClientServer
         }
         /// <summary>
         /// Aborts the receive thread without closing the stream. Because m_RecvThread is cleared, a
-        /// second call only resets the flag.
+        /// second call only resets the flag. Called on the receive thread itself, it aborts
+        /// nothing: that thread ends by returning.
         /// </summary>
         public void Stop()
         {
@@ -496,7 +540,8 @@ namespace TcpClientServer
 
             if (m_RecvThread != null)
             {
-                m_RecvThread.Abort();
+                if (m_RecvThread != Thread.CurrentThread)
+                    m_RecvThread.Abort();
                 m_RecvThread = null;
             }
         }

@@ -375,7 +375,7 @@ namespace VCapStream
                     CMessageBox.Show(this, Properties.Resources.IDS_SERVER_HOST_NAME_EMPTY);
                     return;
                 }
-                else if( Int32.TryParse(txt_Port.Text, out nPos) == false )
+                else if( Int32.TryParse(txt_Port.Text, out nPos) == false || nPos < 1 || 65535 < nPos )
                 {
                     CMessageBox.Show(this, Properties.Resources.IDS_INVALID_SERVER_PORT);
                     return;

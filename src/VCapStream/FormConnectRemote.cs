@@ -68,7 +68,7 @@ namespace VCapStream
             if(txt_Host.Text.Length <= 0) {
                 CMessageBox.Show(this, Properties.Resources.IDS_SERVER_HOST_NAME_EMPTY);
             }
-            else if(int.TryParse(txt_Port.Text, out port_no) == false) {
+            else if(int.TryParse(txt_Port.Text, out port_no) == false || port_no < 1 || 65535 < port_no) {
                 CMessageBox.Show(this, Properties.Resources.IDS_INVALID_SERVER_PORT);
             }
             else {

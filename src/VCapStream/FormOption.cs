@@ -249,8 +249,9 @@ namespace VCapStream
             fdlg.Filter = "Folder | .";
             fdlg.CheckFileExists = false;
             // GetFullPath resolves a relative setting such as "." against the current working
-            // directory.
-            fdlg.InitialDirectory = Path.GetFullPath(m_Options.sVideoDir);
+            // directory. An empty setting leaves the dialog's own starting folder.
+            if (!string.IsNullOrEmpty(m_Options.sVideoDir))
+                fdlg.InitialDirectory = Path.GetFullPath(m_Options.sVideoDir);
             if (fdlg.ShowDialog(this) == DialogResult.OK)
             {
                 txt_VideoDir.Text = Path.GetDirectoryName(fdlg.FileName);
@@ -267,7 +268,8 @@ namespace VCapStream
             fdlg.FileName = "SelectFolder";
             fdlg.Filter = "Folder | .";
             fdlg.CheckFileExists = false;
-            fdlg.InitialDirectory = Path.GetFullPath(m_Options.sSnapDir);
+            if (!string.IsNullOrEmpty(m_Options.sSnapDir))
+                fdlg.InitialDirectory = Path.GetFullPath(m_Options.sSnapDir);
             if (fdlg.ShowDialog(this) == DialogResult.OK)
             {
                 txt_SnapshotDir.Text = Path.GetDirectoryName(fdlg.FileName);
@@ -313,6 +315,7 @@ namespace VCapStream
                 chk_AudioInp.Checked = ld.bAudioInpEnable;
                 lbl_AudioSampleRate.Text = m_Options.nDfltAudioSampleRate.ToString();
             }
+            frm.Dispose();
         }
     }
 }

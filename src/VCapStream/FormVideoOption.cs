@@ -151,8 +151,11 @@ namespace VCapStream
 			// This is an index into this device's capability list and is valid only for that same
 			// list.
 			m_Options.nVideoCapaIdx = frmSel;
-			m_Options.nFrameWidth = m_VideoCap[frmSel].FrameSize.Width;
-			m_Options.nFrameHeight = m_VideoCap[frmSel].FrameSize.Height;
+			// With a null device there is no list, and the given size is kept.
+			if ( m_VideoCap != null ) {
+				m_Options.nFrameWidth = m_VideoCap[frmSel].FrameSize.Width;
+				m_Options.nFrameHeight = m_VideoCap[frmSel].FrameSize.Height;
+			}
 
 			frmSel = cmb_FrameRate.SelectedIndex;
 			m_Options.nFrameRate = cmb_FrameRate.SelectedIndex + 5;

@@ -818,6 +818,7 @@ namespace VStream
                     }
                     if (bOK) {
                         m_ImgStream.Write(m_ImgBuf, 0, m_ImgBufIdx);
+                        m_ImgStream.Position = 0;
                         Image img;
                         try {
                             img = Image.FromStream(m_ImgStream);
@@ -825,10 +826,12 @@ namespace VStream
                             if (Err_CB != null) {
                                 Err_CB(e.Message);
                             }
+                            m_ImgStream.SetLength(0);
                             m_ImgBufIdx = 0;
                             return true;
                         }
                         Bitmap bmp = new Bitmap(img);
+                        img.Dispose();
                         if (m_nWidth == 0 || m_nHeight == 0) {
                             m_nWidth = bmp.Width;
                             m_nHeight = bmp.Height;

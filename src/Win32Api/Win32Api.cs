@@ -52,10 +52,10 @@ namespace Win32Api
 	public struct CRITICAL_SECTION
 	{
 		public IntPtr DebugInfo;
-		public long LockCount;
-		public long RecursionCount;
-		public uint OwningThread;
-		public uint LockSemaphore;
-		public int Reserved;
+		public int LockCount;
+		public int RecursionCount;
+		public IntPtr OwningThread;
+		public IntPtr LockSemaphore;
+		public UIntPtr Reserved;
 	}
 }

@@ -189,6 +189,24 @@ namespace VCapStream.Tests
 		}
 
 		[Fact]
+		public void Option_FolderButtonsOpenThePickerAlsoForAnEmptyFolder()
+		{
+			stOptions opt = SomeOptions();
+			opt.sVideoDir = "";
+			opt.sSnapDir = "";
+			using (FormOption frm = new FormOption()) {
+				frm.SetData(opt);
+				frm.Show();
+				foreach (string btn in new[] { "btn_VideoDirRef", "btn_SnapshotDirRef" }) {
+					string title = null;
+					Ui.OnDialog<Form>(f => { title = f.Text; f.Close(); }, f => f != frm);
+					Ui.Click(frm, btn);
+					Assert.Equal(btn == "btn_VideoDirRef" ? Resources.IDS_SELECT_VIDEO_SAVE_FOLDER : Resources.IDS_SELECT_SNAPSHOT_SAVE_FOLDER, title);
+				}
+			}
+		}
+
+		[Fact]
 		public void Option_DefaultCameraButtonFillsTheCameraFromFormConnect()
 		{
 			string[] opened = null;
@@ -441,6 +459,18 @@ namespace VCapStream.Tests
 				frm.GetData(ref opt);
 			}
 			Assert.Equal(new[] { 2, 1280, 720, 10 }, new[] { opt.nVideoCapaIdx, opt.nFrameWidth, opt.nFrameHeight, opt.nFrameRate });
+
+			// With no device the size lists stay empty; Apply keeps the given size.
+			dev = null;
+			using (FormVideoOption frm = new FormVideoOption(ref dev)) {
+				frm.SetData(opt);
+				frm.Show();
+				Choose(frm, "cmb_FrameRate", "12");
+				Ui.Click(frm, "btn_Apply");
+				Assert.Equal(DialogResult.OK, frm.DialogResult);
+				frm.GetData(ref opt);
+			}
+			Assert.Equal(new[] { 1280, 720, 12 }, new[] { opt.nFrameWidth, opt.nFrameHeight, opt.nFrameRate });
 		}
 
 		[Fact]

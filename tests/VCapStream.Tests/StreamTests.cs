@@ -242,6 +242,51 @@ namespace VCapStream.Tests
         }
 
         [Fact]
+        public void Server_EndsTheSession_WhenAViewerLeaves_OrItClosesTheViewer()
+        {
+            int port;
+            VStreamServer server = OpenServer(out port);
+            int connected = 0;
+            List<int> gone = new List<int>();
+            server.SetConnectCallback(id => connected = id);
+            server.SetDisconnectCallback(id => { lock (gone) gone.Add(id); });
+            foreach (bool leaves in new[] { true, false }) {
+                connected = 0;
+                TcpClient tcp = new TcpClient("127.0.0.1", port);
+                m_Owned.Add(tcp);
+                tcp.ReceiveTimeout = 5000;
+                Stream s = tcp.GetStream();
+                s.Write(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\n\r\n"), 0, 18);
+                ReadLine(s);
+                ReadLine(s);
+                Assert.True(Wait(() => connected != 0));
+                int id = connected;
+                if (leaves) {
+                    tcp.Client.Shutdown(SocketShutdown.Send);
+                } else {
+                    server.CloseClient(id);
+                }
+                // The disconnect is raised, and the server's side of the socket is closed.
+                Assert.True(Wait(() => { lock (gone) return gone.Contains(id); }), leaves ? "viewer left" : "closed by the server");
+                Assert.Equal(-1, s.ReadByte());
+            }
+        }
+
+        [Fact]
+        public void TcpClient_ClosedByItsOwnCloseHandler_WhenThePeerLeaves()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            TcpClientServer.CTcpClient client = new TcpClientServer.CTcpClient();
+            m_Owned.Add(client);
+            client.CloseCallback += () => client.Close();
+            Assert.True(client.Open("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
+            listener.AcceptTcpClient().Close();
+            listener.Stop();
+            Assert.True(Wait(() => !client.IsOpen()));
+        }
+
+        [Fact]
         public void OpenFails_OnUnreachablePortOrBadMode()
         {
             VStreamClient client = new VStreamClient();

@@ -38,15 +38,16 @@ namespace VCapStream.Tests
         }
 
         /// <summary>
-        /// The next dialog of type T that opens (modal or not) is handed to act once it is shown.
+        /// The next dialog of type T that opens (modal or not) is handed to act once it is shown;
+        /// which, when given, picks among the open ones.
         /// </summary>
-        public static void OnDialog<T>(Action<T> act) where T : Form
+        public static void OnDialog<T>(Action<T> act, Func<T, bool> which = null) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             m_Timers.Add(timer);
             timer.Interval = 50;
             timer.Tick += (s, e) => {
-                T frm = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T frm = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (frm != null) {
                     timer.Stop();
                     timer.Dispose();
