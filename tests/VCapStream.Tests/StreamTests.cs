@@ -220,10 +220,13 @@ namespace VCapStream.Tests
             }
             listener.Stop();
 
-            // Server side: a caller that sends a corrupt sound part, then a good one.
+            // Server side: a caller that sends a corrupt sound part and a good one in one write; then
+            // the same with picture parts.
             VStreamServer server = OpenServer(out port);
             List<byte[]> sounds = new List<byte[]>();
             server.SetAudioCallback((data, len) => sounds.Add(data.Take(len).ToArray()));
+            frames.Clear();
+            server.SetFrameCallback(bmp => frames.Add(bmp.Size));
             TcpClient tcp = new TcpClient("127.0.0.1", port);
             m_Owned.Add(tcp);
             Stream cs = tcp.GetStream();
@@ -234,11 +237,22 @@ namespace VCapStream.Tests
             byte[] call = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: multipert/x-mixed-replace; boundary=--boundary; audio_boundary=--audio_boundary; image_size=80x60; frame_rate=5; audio_sample_rate=8000\r\n");
             cs.Write(call, 0, call.Length);
             Thread.Sleep(100);
-            SendPart(cs, "--audio_boundary", "audio/raw", new byte[] { 1, 1, 1, 1 }, true);
-            SendPart(cs, "--audio_boundary", "audio/raw", new byte[] { 2, 3, 4, 5 });
+            MemoryStream two = new MemoryStream();
+            SendPart(two, "--audio_boundary", "audio/raw", new byte[] { 1, 1, 1, 1 }, true);
+            SendPart(two, "--audio_boundary", "audio/raw", new byte[] { 2, 3, 4, 5 });
+            cs.Write(two.ToArray(), 0, (int)two.Length);
             Assert.True(Wait(() => sounds.Count > 0));
             Thread.Sleep(200);
             Assert.Equal(new[] { new byte[] { 2, 3, 4, 5 } }, sounds);
+            MemoryStream pic = new MemoryStream();
+            two = new MemoryStream();
+            Picture(80, 60).Save(pic, System.Drawing.Imaging.ImageFormat.Jpeg);
+            SendPart(two, "--boundary", "image/jpeg", pic.ToArray(), true);
+            SendPart(two, "--boundary", "image/jpeg", pic.ToArray());
+            cs.Write(two.ToArray(), 0, (int)two.Length);
+            Assert.True(Wait(() => frames.Count > 0));
+            Thread.Sleep(200);
+            Assert.Equal(new[] { new Size(80, 60) }, frames);
         }
 
         [Fact]
